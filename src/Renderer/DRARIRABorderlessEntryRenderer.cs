@@ -1,0 +1,24 @@
+using System.ComponentModel;
+using AssetDeskMobilePlus.UWP.Renderer;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Media;
+using Xamarin.Forms.Platform.UWP;
+
+[assembly:Xamarin.Forms.Dependency(typeof(DRARIRABorderlessEntryRenderer))]
+namespace AssetDeskMobilePlus.UWP.Renderer;
+
+public sealed class DRARIRABorderlessEntryRenderer : EntryRenderer
+{
+	protected sealed override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
+	{
+		base.OnElementPropertyChanged(sender, e);
+		var textBox = Control;
+		// Property changes can arrive before the native TextBox is created, so Control may be
+		// null.
+		if (textBox == null)
+		{
+			return; 
+		}
+
+	}
+}
