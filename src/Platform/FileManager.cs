@@ -94,8 +94,24 @@ namespace AssetDeskMobilePlus.UWP.Platform
             return File.ReadAllText(CreatePathToFile(filename));
         }
 
-        public void OpenFile(string filePath, string ErrorMessage)
+        /// <summary>
+        /// Opens the file in its default app, or shows ErrorMessage when there is no such file or
+        /// nothing opens it.
+        /// </summary>
+        public async void OpenFile(string filePath, string ErrorMessage)
         {
+            try
+            {
+                var file = await StorageFile.GetFileFromPathAsync(filePath);
+                if (await Windows.System.Launcher.LaunchFileAsync(file))
+                {
+                    return;
+                }
+            }
+            catch (FileNotFoundException)
+            {
+            }
+            await new Windows.UI.Popups.MessageDialog(ErrorMessage).ShowAsync();
         }
 
         /// <summary>

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using AssetDeskMobilePlus.UWP.Renderer;
 using Xamarin.Forms.Platform.UWP;
 
-[assembly:Xamarin.Forms.Dependency(typeof(DRARIRABorderlessEditorRenderer))]
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.Editor), typeof(DRARIRABorderlessEditorRenderer))]
 namespace AssetDeskMobilePlus.UWP.Renderer;
 
 /// <summary>

@@ -4,7 +4,7 @@ using Windows.UI.Xaml;
 using Windows.UI.Xaml.Media;
 using Xamarin.Forms.Platform.UWP;
 
-[assembly:Xamarin.Forms.Dependency(typeof(DRARIRABorderlessEntryRenderer))]
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.Entry), typeof(DRARIRABorderlessEntryRenderer))]
 namespace AssetDeskMobilePlus.UWP.Renderer;
 
 public sealed class DRARIRABorderlessEntryRenderer : EntryRenderer

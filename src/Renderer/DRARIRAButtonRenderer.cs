@@ -7,7 +7,7 @@ using Xamarin.Forms.Platform.UWP;
 using Xamarin.Forms.Shapes;
 using Color = Xamarin.Forms.Color;
 
-[assembly:Xamarin.Forms.Dependency(typeof(DRARIRAButtonRenderer))]
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.Button), typeof(DRARIRAButtonRenderer))]
 namespace AssetDeskMobilePlus.UWP.Renderer;
 
 /// <summary>

@@ -1,0 +1,9 @@
+using AssetDeskMobilePlus.Facades;
+
+namespace AssetDeskMobilePlus.Interfaces
+{
+	public interface IDeviceInfo
+	{
+		AboutFacade GetDeviceInfo();
+	}
+}
