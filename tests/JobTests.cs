@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Threading;
@@ -43,6 +44,23 @@ namespace AssetDeskMobilePlus.Tests
 			Assert.EndsWith($" {version.Major}.{version.Minor}.{Math.Max(version.Build, 0)}.{Math.Max(version.Revision, 0)}", about.OperatingSystem);
 			Assert.Equal(Environment.MachineName, about.DeviceName);
 			Assert.True(IPAddress.TryParse(about.IPAddress, out _));
+
+			// A device with no network: the example runs in a network namespace of its own, where
+			// the host name is the only name there is.
+			var start = new ProcessStartInfo("unshare") { RedirectStandardOutput = true, RedirectStandardError = true };
+			foreach (var argument in new[] { "-rn", "dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"), "about", "u", "c", "c" })
+			{
+				start.ArgumentList.Add(argument);
+			}
+			using var run = Process.Start(start);
+			var output = run.StandardOutput.ReadToEnd();
+			var error = run.StandardError.ReadToEnd();
+			run.WaitForExit();
+			if (!error.StartsWith("unshare:"))
+			{
+				Assert.Equal((0, ""), (run.ExitCode, error));
+				Assert.EndsWith("IPAddress: " + Environment.NewLine, output);
+			}
 		}
 
 		[Fact]

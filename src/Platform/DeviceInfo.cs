@@ -34,16 +34,16 @@ namespace AssetDeskMobilePlus.UWP.Platform
             var osVersion = String.Format("{0}.{1}.{2}.{3}", v1, v2, v3, v4);
             EasClientDeviceInformation info = new EasClientDeviceInformation();
             List<string> mLocalIps = new List<string>();
-            // Every host name is collected, but only the last one is used below.
+            // Every host name is collected, but only the last numeric address is used below.
             foreach (var hn in NetworkInformation.GetHostNames())
             {
                 var name = hn.DisplayName;
                 mLocalIps.Add(name);
             }
-            // IPAddress.Parse throws if the last display name is not a numeric address, and Last
-            // throws if no host names exist.
-            IPAddress ListofIps = IPAddress.Parse(mLocalIps.Last());
-            var IP = ListofIps.ToString();
+            // Only the names that are numeric addresses are parsed, and the address is left empty
+            // when there is none, as on a device with no network.
+            IPAddress ListofIps = mLocalIps.Where(name => IPAddress.TryParse(name, out _)).Select(IPAddress.Parse).LastOrDefault();
+            var IP = ListofIps?.ToString() ?? "";
             return new AboutFacade()
             {
                 ProgramName = "Asset.Desk Mobile+",
