@@ -42,7 +42,7 @@ namespace AssetDeskMobilePlus.UWP.Platform
             }
             // Only the names that are numeric addresses are parsed, and the address is left empty
             // when there is none, as on a device with no network.
-            IPAddress ListofIps = mLocalIps.Where(name => IPAddress.TryParse(name, out _)).Select(IPAddress.Parse).LastOrDefault();
+            IPAddress ListofIps = mLocalIps.Select(name => IPAddress.TryParse(name, out var address) ? address : null).LastOrDefault(address => address != null);
             var IP = ListofIps?.ToString() ?? "";
             return new AboutFacade()
             {
