@@ -47,11 +47,11 @@ namespace AssetDeskMobilePlus.Tests
 
 			// A device with no network: the example runs in a network namespace of its own, where
 			// the host name is the only name there is.
-			var start = new ProcessStartInfo("unshare") { RedirectStandardOutput = true, RedirectStandardError = true };
-			foreach (var argument in new[] { "-rn", "dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"), "about", "u", "c", "c" })
+			var start = new ProcessStartInfo("unshare", new[] { "-rn", "dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"), "about", "u", "c", "c" })
 			{
-				start.ArgumentList.Add(argument);
-			}
+				RedirectStandardOutput = true,
+				RedirectStandardError = true
+			};
 			using var run = Process.Start(start);
 			var output = run.StandardOutput.ReadToEnd();
 			var error = run.StandardError.ReadToEnd();
