@@ -27,10 +27,10 @@ namespace AssetDeskMobilePlus.UWP.Platform
             var deviceFamilyVersion = UInt64.Parse(AnalyticsInfo.VersionInfo.DeviceFamilyVersion);
             // Each field is masked and shifted down, so 0x000A0000_4A610000 gives 10, 0, 19041, 0
             // and formats as "10.0.19041.0".
-            var v1 = (ulong)((deviceFamilyVersion & 0xFFFF000000000000L) >> 48);
-            var v2 = (ulong)((deviceFamilyVersion & 0x0000FFFF00000000L) >> 32);
-            var v3 = (ulong)((deviceFamilyVersion & 0x00000000FFFF0000L) >> 16);
-            var v4 = (ulong)((deviceFamilyVersion & 0x000000000000FFFFL));
+            var v1 = (deviceFamilyVersion & 0xFFFF000000000000L) >> 48;
+            var v2 = (deviceFamilyVersion & 0x0000FFFF00000000L) >> 32;
+            var v3 = (deviceFamilyVersion & 0x00000000FFFF0000L) >> 16;
+            var v4 = deviceFamilyVersion & 0x000000000000FFFFL;
             var osVersion = String.Format("{0}.{1}.{2}.{3}", v1, v2, v3, v4);
             EasClientDeviceInformation info = new EasClientDeviceInformation();
             List<string> mLocalIps = new List<string>();
