@@ -33,17 +33,16 @@ namespace AssetDeskMobilePlus.UWP.Platform
             var v4 = deviceFamilyVersion & 0x000000000000FFFFL;
             var osVersion = String.Format("{0}.{1}.{2}.{3}", v1, v2, v3, v4);
             EasClientDeviceInformation info = new EasClientDeviceInformation();
-            List<string> mLocalIps = new List<string>();
+            List<string> hostNames = new List<string>();
             // Every host name is collected, but only the last numeric address is used below.
-            foreach (var hn in NetworkInformation.GetHostNames())
+            foreach (var hostName in NetworkInformation.GetHostNames())
             {
-                var name = hn.DisplayName;
-                mLocalIps.Add(name);
+                hostNames.Add(hostName.DisplayName);
             }
             // Only the names that are numeric addresses are parsed, and the address is left empty
             // when there is none, as on a device with no network.
-            IPAddress ListofIps = mLocalIps.Select(name => IPAddress.TryParse(name, out var address) ? address : null).LastOrDefault(address => address != null);
-            var IP = ListofIps?.ToString() ?? "";
+            IPAddress lastAddress = hostNames.Select(name => IPAddress.TryParse(name, out var address) ? address : null).LastOrDefault(address => address != null);
+            var IP = lastAddress?.ToString() ?? "";
             return new AboutFacade()
             {
                 ProgramName = "Asset.Desk Mobile+",
