@@ -244,7 +244,7 @@ public sealed class DRARIRAButtonRenderer : ButtonRenderer
 	/// corners. It defines no visual states, so pressed, hover and disabled look the same as at
 	/// rest.
 	/// </summary>
-	private ControlTemplate GetTemplate()
+	private ControlTemplate GetPlainButtonTemplate()
 	{
 
 		var controlTemplate = (ControlTemplate) XamlReader.Load(@"<ControlTemplate xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation""
@@ -269,7 +269,7 @@ public sealed class DRARIRAButtonRenderer : ButtonRenderer
 	/// shadow, so the button seems pushed down. For a 45-pixel button the face drops 5 pixels. Its
 	/// text comes from a TextBlock bound to Content, as in the default template.
 	/// </summary>
-	private ControlTemplate GetTemplate2()
+	private ControlTemplate GetPushDownButtonTemplate()
 	{
 		// "(Grid.Row)" is the path syntax for an attached property. The key frame value is written
 		// as x:Int32 because a plain attribute value would be a string, which Grid.Row cannot
