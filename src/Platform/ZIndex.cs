@@ -36,13 +36,13 @@ namespace AssetDeskMobilePlus.UWP.Platform
 		{
 			// The parent must be fetched here because the value is also applied to every ancestor,
 			// letting the element rise above siblings of its containers.
-			var root = VisualTreeHelper.GetParent(child);
+			var parent = VisualTreeHelper.GetParent(child);
 			Canvas.SetZIndex(child, value);
 
 			// Recursion ends at the first parent that is not a UIElement, or at the root.
-			if (root is UIElement)
+			if (parent is UIElement)
 			{
-				SetZindex((UIElement)root, value);
+				SetZindex((UIElement)parent, value);
 			}
 		}
 	}
