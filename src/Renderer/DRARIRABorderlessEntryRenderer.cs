@@ -12,10 +12,9 @@ public sealed class DRARIRABorderlessEntryRenderer : EntryRenderer
 	protected sealed override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
 	{
 		base.OnElementPropertyChanged(sender, e);
-		var textBox = Control;
 		// Property changes can arrive before the native TextBox is created, so Control may be
 		// null.
-		if (textBox == null)
+		if (Control == null)
 		{
 			return; 
 		}
